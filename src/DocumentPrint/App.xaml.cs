@@ -1,6 +1,7 @@
 namespace DocumentPrint
 {
     using System;
+    using System.Text.RegularExpressions;
     using System.Windows;
     using System.Data.SQLite;
 
@@ -41,65 +42,29 @@ namespace DocumentPrint
         /// <returns>置き換え文字列</returns>
         public static string DoReplaceDate(string strText)
         {
-            // Replacements run in a fixed order with longer patterns first, so "1999" is consumed
-            // before "99" could match part of it, and "08" before "8".
-            string strRet = strText;
-            if (strRet.Contains("1999"))
+            // One pass over the text that tries the longer patterns first at each place, so
+            // "1999" is taken whole before "99" could match part of it, "08" before "8", and
+            // digits already written for one pattern are never replaced again by another.
+            DateTime now = DateTime.Now;
+            return Regex.Replace(strText, "1999|99|08|28|18|38|58|8|2|1|3|5", m =>
             {
-                // "D4" pads the year to four digits.
-                strRet = strRet.Replace("1999", DateTime.Today.Year.ToString("D4"));
-            }
-            if (strRet.Contains("99"))
-            {
-                // "D2" on the full year does not shorten it, so the four-digit year is written
-                // here too.
-                strRet = strRet.Replace("99", DateTime.Today.Year.ToString("D2") );
-            }
-            if (strRet.Contains("08"))
-            {
-                strRet = strRet.Replace("08", DateTime.Today.Month.ToString("D2"));
-            }
-            if (strRet.Contains("8"))
-            {
-                // "D1" applies no padding, so month 3 becomes "3" and month 11 becomes "11".
-                strRet = strRet.Replace("8", DateTime.Today.Month.ToString("D1"));
-            }
-            if (strRet.Contains("28"))
-            {
-                strRet = strRet.Replace("28", DateTime.Today.Day.ToString("D2"));
-            }
-            if (strRet.Contains("2"))
-            {
-                strRet = strRet.Replace("2", DateTime.Today.Day.ToString("D1"));
-            }
-            if (strRet.Contains("18"))
-            {
-                // Hour, minute and second come from DateTime.Now, not DateTime.Today, whose time
-                // of day is midnight.
-                strRet = strRet.Replace("18", DateTime.Now.Hour.ToString("D2"));
-            }
-            if (strRet.Contains("1"))
-            {
-                strRet = strRet.Replace("1", DateTime.Now.Hour.ToString("D1"));
-            }
-            if (strRet.Contains("38"))
-            {
-                strRet = strRet.Replace("38", DateTime.Now.Minute.ToString("D2"));
-            }
-            if (strRet.Contains("3"))
-            {
-                strRet = strRet.Replace("3", DateTime.Now.Minute.ToString("D1"));
-            }
-
-            if (strRet.Contains("58"))
-            {
-                strRet = strRet.Replace("58", DateTime.Now.Second.ToString("D2"));
-            }
-            if (strRet.Contains("5"))
-            {
-                strRet = strRet.Replace("5", DateTime.Now.Second.ToString("D1"));
-            }
-            return strRet;
+                switch (m.Value)
+                {
+                    case "1999": return now.Year.ToString("D4");
+                    case "99": return (now.Year % 100).ToString("D2");
+                    case "08": return now.Month.ToString("D2");
+                    // "D1" applies no padding, so month 3 becomes "3" and month 11 becomes "11".
+                    case "8": return now.Month.ToString("D1");
+                    case "28": return now.Day.ToString("D2");
+                    case "2": return now.Day.ToString("D1");
+                    case "18": return now.Hour.ToString("D2");
+                    case "1": return now.Hour.ToString("D1");
+                    case "38": return now.Minute.ToString("D2");
+                    case "3": return now.Minute.ToString("D1");
+                    case "58": return now.Second.ToString("D2");
+                    default: return now.Second.ToString("D1");
+                }
+            });
         }
         #endregion
     }

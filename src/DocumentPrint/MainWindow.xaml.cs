@@ -242,8 +242,7 @@ namespace DocumentPrint
                 App.Connection = new SQLiteConnection(@"Data Source=" + dbPath);
                 App.Connection.Open();
 
-                // The scale is kept as a string and parsed with double.Parse in DrawDraggedArea,
-                // so any value put here must parse as a double in the current culture.
+                // The scale slider shows the pixels per millimetre at 96 dpi.
                 bScaleSlider.EditValue = "3.78";
 
                 //템플릿, 포맷웨이 네비게이션 그룹 구성
@@ -252,7 +251,7 @@ namespace DocumentPrint
 
                 showRuler();
                 showVRuler();
-                if (Properties.Settings.Default.Listen == "true")
+                if (Properties.Settings.Default.Listen == "Yes")
                 {
                     // A background thread does not keep the process alive, so closing the window
                     // ends the listener, which is otherwise blocked in AcceptTcpClient forever.
@@ -533,6 +532,8 @@ namespace DocumentPrint
 
             // 이미지랑 템플릿 출력
             drawDocumentPreviewImageAndTemplate(iDocumentID); 
+
+            uc.DataChanged += DocumentDataChanged;
 
             ViewMode = ActiveWindow.Document;
             panPreview.Visibility = Visibility.Visible;
@@ -861,7 +862,7 @@ namespace DocumentPrint
 
             //기존 템플릿(이미지 파일 포함)을 읽어옴
             DocumentTemplate ltTemplate = new DocumentTemplate();
-            ltTemplate.ulle6uL8Q(iDocumentID);
+            ltTemplate.LoadDocument(iDocumentID);
 
             if (ltTemplate.LoadFromReader())
             {
@@ -873,6 +874,10 @@ namespace DocumentPrint
 
                 using (DrawingContext drawingContext = drawingVisual.RenderOpen())
                 {
+                    // The white page sets the drawing's bounds to the template's size, so the
+                    // fields keep their place in the stretched image when there is no picture.
+                    drawingContext.DrawRectangle(Brushes.White, null, new System.Windows.Rect(0d, 0d, cvPreview.Width, cvPreview.Height));
+
                     // With no stored picture, only the fields are drawn.
                     if (ltTemplate.TemplatePicture != null)
                     {
@@ -927,7 +932,7 @@ namespace DocumentPrint
 
             //기존 템플릿(이미지 파일 포함)을 읽어옴
             DocumentTemplate ltTemplate = new DocumentTemplate();
-            ltTemplate.ulle6uL8Q(iDocumentID);
+            ltTemplate.LoadDocument(iDocumentID);
 
             if (ltTemplate.LoadFromReader())
             {
@@ -939,6 +944,10 @@ namespace DocumentPrint
 
                 using (DrawingContext drawingContext = drawingVisual.RenderOpen())
                 {
+                    // The white page sets the drawing's bounds to the template's size, so the
+                    // fields keep their place in the stretched image when there is no picture.
+                    drawingContext.DrawRectangle(Brushes.White, null, new System.Windows.Rect(0d, 0d, cvPreview.Width, cvPreview.Height));
+
                     if (ltTemplate.TemplatePicture != null)
                     {
                         drawingContext.DrawImage(ltTemplate.TemplatePicture, new System.Windows.Rect(0d, 0d, cvPreview.Width, cvPreview.Height));
@@ -1008,7 +1017,7 @@ namespace DocumentPrint
 
                 int iID = (int)navBar.SelectedItem.Tag;
 
-                ltTemplate.qKUAonkKs(iID);
+                ltTemplate.DeleteDocument(iID);
 
                 navGroupTemplate.Items.Remove(navBar.SelectedItem);
 
@@ -1122,7 +1131,7 @@ namespace DocumentPrint
         }
 
         /// <summary>
-        /// The new id is the record count plus one. Example: 3 stored records give id 4.
+        /// The new id is the largest stored id plus one, so it stays free after a delete.
         /// </summary>
         private void bFUWNew_ItemClick(object sender, ItemClickEventArgs e)
         {
@@ -1130,7 +1139,7 @@ namespace DocumentPrint
             
             DocumentRecord ltFUW = new DocumentRecord();
 
-            iFUWID = ltFUW.CountRecords();
+            iFUWID = ltFUW.ReadMaxId();
             ltFUW.CloseReader();
 
             iFUWID++;
@@ -1343,12 +1352,10 @@ namespace DocumentPrint
                 height = end.Y - start.Y;
             }
 
-            // The scale slider value multiplies the position only. Width and height are set
-            // unscaled. Example: a left of 10 at 3.78 is placed at 37.8.
-            double iRatio = double.Parse(bScaleSlider.EditValue.ToString());
-
-            Canvas.SetLeft(dragSelectionBorder, left * iRatio);
-            Canvas.SetTop(dragSelectionBorder, top * iRatio);
+            // The preview is drawn at one pixel per pixel, so the rectangle is placed where the
+            // pointer went, unscaled like its width and height.
+            Canvas.SetLeft(dragSelectionBorder, left);
+            Canvas.SetTop(dragSelectionBorder, top);
             dragSelectionBorder.Width = width;
             dragSelectionBorder.Height = height;
         }
@@ -1562,7 +1569,7 @@ namespace DocumentPrint
 
                 // Template 정보 테이블에 쓰기
                 DocumentTemplate ltTemplateR = new DocumentTemplate();
-                ltTemplateR.ulle6uL8Q(iID);
+                ltTemplateR.LoadDocument(iID);
 
                 if (ltTemplateR.LoadFromReader())
                 {
@@ -1588,7 +1595,7 @@ namespace DocumentPrint
 
                 // Template 필드 테이블에 쓰기
                 DocumentFieldRecord ltTemplateInfoR = new DocumentFieldRecord();
-                ltTemplateInfoR.dBJZEdokAx(iID);
+                ltTemplateInfoR.OpenReaderByDocumentId(iID);
 
                 while (ltTemplateInfoR.LoadFromReader())
                 {
@@ -1662,7 +1669,7 @@ namespace DocumentPrint
 
             // Reads the template stored under id 0, the id export writes. Files with other ids
             // import nothing here.
-            ltTemplateR.ulle6uL8Q(0);
+            ltTemplateR.LoadDocument(0);
 
             if (ltTemplateR.LoadFromReader())
             {
@@ -1694,7 +1701,7 @@ namespace DocumentPrint
 
             DocumentFieldRecord ltTemplateInfoR = new DocumentFieldRecord();
             ltTemplateInfoR.SetConnection(targetConnection);
-            ltTemplateInfoR.dBJZEdokAx(0);
+            ltTemplateInfoR.OpenReaderByDocumentId(0);
 
             while (ltTemplateInfoR.LoadFromReader())
             {
@@ -1839,12 +1846,12 @@ namespace DocumentPrint
         /// </summary>
         private void cvDragSlct_MouseLeave(object sender, MouseEventArgs e)
         {
-            timer.Stop();
+            timer.Start();
         }
 
         private void cvDragSlct_MouseEnter(object sender, MouseEventArgs e)
         {
-            timer.Start();
+            timer.Stop();
         }
     }
 }

@@ -1,10 +1,11 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using DocumentPrint;
 
 namespace FuwData
 {
+    using DocumentPrint;
+
     class DocumentRecord
     {
         /// <summary>

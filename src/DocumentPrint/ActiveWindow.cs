@@ -1,0 +1,13 @@
+namespace DocumentPrint
+{
+    /// <summary>
+    /// Which editor layout MainWindow shows in dgMain.
+    /// </summary>
+    public enum ActiveWindow
+    {
+        None,
+        Document,
+        Template,
+        FUW
+    }
+}
