@@ -1352,8 +1352,8 @@ namespace DocumentPrint
                 height = end.Y - start.Y;
             }
 
-            // The preview is drawn at one pixel per pixel, so the rectangle is placed where the
-            // pointer went, unscaled like its width and height.
+            // Position, width and height are all in the preview's pixels, so the rectangle lies
+            // where the pointer went.
             Canvas.SetLeft(dragSelectionBorder, left);
             Canvas.SetTop(dragSelectionBorder, top);
             dragSelectionBorder.Width = width;
