@@ -1466,8 +1466,9 @@ namespace DocumentPrint
         }
 
         /// <summary>
-        /// Creates the two tables in an export file. IF NOT EXISTS makes it harmless on a file that
-        /// already has them.
+        /// Creates the tables in an export file: the template's, and PrintField and PrintDocument,
+        /// which DocumentFieldRecord writes and reads. IF NOT EXISTS makes it harmless on a file
+        /// that already has them.
         /// </summary>
         private void createDatabase(SQLiteConnection connection)
         {
@@ -1512,6 +1513,19 @@ namespace DocumentPrint
                     + ")".Replace("\r", " ").Replace("\n", " ");
 
             command.CommandText = strSQL;
+            command.ExecuteNonQuery();
+
+            command.CommandText = "CREATE TABLE IF NOT EXISTS PrintField ("
+                    + "FieldID INTEGER PRIMARY KEY, DocumentID INTEGER NOT NULL DEFAULT 0, FieldName TEXT NOT NULL DEFAULT '',"
+                    + "Left DOUBLE NOT NULL DEFAULT 0, Top DOUBLE NOT NULL DEFAULT 0, Width DOUBLE NOT NULL DEFAULT 0, Height DOUBLE NOT NULL DEFAULT 0,"
+                    + "WordWrap INTEGER NOT NULL DEFAULT 0, RowSpacing DOUBLE NOT NULL DEFAULT 0, WordSpacing DOUBLE NOT NULL DEFAULT 0,"
+                    + "DefaultValue TEXT NOT NULL DEFAULT '', EditHidden INTEGER NOT NULL DEFAULT 0, FUWID INTEGER NOT NULL DEFAULT 0,"
+                    + "FontName TEXT NOT NULL DEFAULT '', FontSize DOUBLE NOT NULL DEFAULT 0, FontItalic INTEGER NOT NULL DEFAULT 0,"
+                    + "FontBold INTEGER NOT NULL DEFAULT 0, ForeColor TEXT NOT NULL DEFAULT '', BondFieldID INTEGER NOT NULL DEFAULT 0)";
+            command.ExecuteNonQuery();
+
+            command.CommandText = "CREATE TABLE IF NOT EXISTS PrintDocument ("
+                    + "DocumentID INTEGER PRIMARY KEY, BookID INTEGER NOT NULL DEFAULT 0, Deleted INTEGER NOT NULL DEFAULT 0)";
             command.ExecuteNonQuery();
         }
 
@@ -1596,6 +1610,11 @@ namespace DocumentPrint
                 // Template 필드 테이블에 쓰기
                 DocumentFieldRecord ltTemplateInfoR = new DocumentFieldRecord();
                 ltTemplateInfoR.OpenReaderByDocumentId(iID);
+
+                // The file's fields are read back through its PrintDocument, under id 0.
+                DocumentFieldRecord ltTemplateDocumentW = new DocumentFieldRecord();
+                ltTemplateDocumentW.SetConnection(targetConnection);
+                ltTemplateDocumentW.InsertDocument(0);
 
                 while (ltTemplateInfoR.LoadFromReader())
                 {
@@ -1692,6 +1711,8 @@ namespace DocumentPrint
                 strDocumentName = ltTemplateR.DocumentName;
                 ltTemplateW.Save2();
                 ltTemplateW = null;
+
+                new DocumentFieldRecord().InsertDocument(iDocumentID);
             }
             ltTemplateR.CloseReader();
 
@@ -1703,18 +1724,21 @@ namespace DocumentPrint
             ltTemplateInfoR.SetConnection(targetConnection);
             ltTemplateInfoR.OpenReaderByDocumentId(0);
 
+            int iFieldIDBase = new DocumentFieldRecord().GetMaxFieldId();
+
             while (ltTemplateInfoR.LoadFromReader())
             {
 
                 DocumentFieldRecord ltTemplateInfoW = new DocumentFieldRecord();
 
                 ltTemplateInfoW.SetIsNew(true);
-                // Fields keep their FieldID and FUWID from the file and are attached to the new
-                // document id.
+                // Fields are attached to the new document id and keep their FUWID. Their FieldID,
+                // and a BondFieldID that is not 0, are moved past the database's highest FieldID,
+                // so they are free and the links between the fields still hold.
                 ltTemplateInfoW.DocumentID = iDocumentID;
-                ltTemplateInfoW.FieldID = ltTemplateInfoR.FieldID;
+                ltTemplateInfoW.FieldID = ltTemplateInfoR.FieldID + iFieldIDBase;
                 ltTemplateInfoW.FieldName = ltTemplateInfoR.FieldName;
-                ltTemplateInfoW.BondFieldID = ltTemplateInfoR.BondFieldID;
+                ltTemplateInfoW.BondFieldID = ltTemplateInfoR.BondFieldID == 0 ? 0 : ltTemplateInfoR.BondFieldID + iFieldIDBase;
                 ltTemplateInfoW.DefaultValue = ltTemplateInfoR.DefaultValue;
                 ltTemplateInfoW.EditHidden = ltTemplateInfoR.EditHidden;
                 ltTemplateInfoW.FontBold = ltTemplateInfoR.FontBold;

@@ -8,7 +8,6 @@ namespace DocumentPrint
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.Data.SQLite;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
@@ -254,10 +253,7 @@ namespace DocumentPrint
         public void DoSaveTemplateField(int iDocumentID)
         {
             new DocumentFieldRecord().DeleteFields(iDocumentID);
-
-            SQLiteCommand command = new SQLiteCommand("INSERT OR IGNORE INTO PrintDocument (DocumentID) VALUES (@ID)", App.Connection);
-            command.Parameters.AddWithValue("@ID", iDocumentID);
-            command.ExecuteNonQuery();
+            new DocumentFieldRecord().InsertDocument(iDocumentID);
 
             foreach (DocumentFieldRecord field in FieldList)
             {

@@ -529,6 +529,15 @@ namespace App.DocumentFields
             m_Reader = command.ExecuteReader();
         }
 
+        // Enters the document in PrintDocument, which OpenReaderByDocumentId reads fields through;
+        // a document already there stays as it is.
+        public void InsertDocument(int o)
+        {
+            SQLiteCommand command = new SQLiteCommand("INSERT OR IGNORE INTO PrintDocument (DocumentID) VALUES (@ID)", m_Connection);
+            command.Parameters.AddWithValue("@ID", o);
+            command.ExecuteNonQuery();
+        }
+
         // FieldIDで絞り込む
         public void OpenReader(int o)
         {
