@@ -143,7 +143,7 @@ namespace DocumentPrint
         private void bHelpContents_ItemClick(object sender, ItemClickEventArgs e)
         {
             // The help PDF is expected in the same folder as the executing assembly.
-            string pathToHelp = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string pathToHelp = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             pathToHelp += @"\PrintProgram.pdf";
 
             try
@@ -187,7 +187,7 @@ namespace DocumentPrint
                 {
                     try
                     {
-                        command.CommandText = @"DELETE FROM m_Template WHERE Document_ID = 0";
+                        command.CommandText = @"DELETE FROM m_Template WHERE doc_id = 0";
 
                         command.ExecuteNonQuery();
                     }
@@ -333,48 +333,55 @@ namespace DocumentPrint
 
                     int i;
 
-                    // Loop to receive all the data sent by the client.
-                    while ((i = stream.Read(bytes, 0, bytes.Length)) != 0)
+                    // Loop to receive all the data sent by the client. A client that resets the
+                    // connection ends its loop, and the listener goes on to the next client.
+                    try
                     {
-                        // Process the data sent by the client.
-                        strData = Encoding.Default.GetString(bytes, 0, i);
-                        Console.WriteLine("수신: {0}", strData);
+                        while ((i = stream.Read(bytes, 0, bytes.Length)) != 0)
+                        {
+                            // Process the data sent by the client.
+                            strData = Encoding.Default.GetString(bytes, 0, i);
+                            Console.WriteLine("수신: {0}", strData);
 
-                        // "OK" is sent as soon as a chunk is received, before the data is applied.
-                        // It does not mean the fields were set.
-                        byte[] msg = Encoding.Default.GetBytes("OK");
-                        // Send back a response.
-                        stream.Write(msg, 0, msg.Length);
+                            // "OK" is sent as soon as a chunk is received, before the data is applied.
+                            // It does not mean the fields were set.
+                            byte[] msg = Encoding.Default.GetBytes("OK");
+                            // Send back a response.
+                            stream.Write(msg, 0, msg.Length);
 
-                        //메인스레드에서 실행
-                        Process prs = new Process(() => {
-                            // Data arriving while no document is open (template, FUW or no view)
-                            // is acknowledged but dropped.
-                            if (ViewMode == ActiveWindow.Document)
-                            {
-                                // Layout: element 0 is skipped, then name and value alternate.
-                                // Example: "X\tA\t1\tB\t2" gives cnt 5, so j=1 sets A to 1 and j=3
-                                // sets B to 2. A trailing name with no value, as in "X\tA\t1\tB",
-                                // is ignored because j stops below cnt-1.
-                                String[] arrValue = strData.Split('\t');
-                                int cnt = arrValue.Length;
-
-                                ucDocument currUC = (ucDocument)((DocumentPanel)dgMain.Items.ElementAt(0)).Control;
-
-                                for (int j = 1; j < cnt - 1; j += 2)
+                            //메인스레드에서 실행
+                            Process prs = new Process(() => {
+                                // Data arriving while no document is open (template, FUW or no view)
+                                // is acknowledged but dropped.
+                                if (ViewMode == ActiveWindow.Document)
                                 {
-                                    currUC.DoSetData(arrValue[j], arrValue[j + 1]);
-                                }
+                                    // Layout: element 0 is skipped, then name and value alternate.
+                                    // Example: "X\tA\t1\tB\t2" gives cnt 5, so j=1 sets A to 1 and j=3
+                                    // sets B to 2. A trailing name with no value, as in "X\tA\t1\tB",
+                                    // is ignored because j stops below cnt-1.
+                                    String[] arrValue = strData.Split('\t');
+                                    int cnt = arrValue.Length;
 
-                                // After the fields are set, the preview is redrawn so received
-                                // values show without a manual refresh.
-                                bDocumentApply_ItemClick(null, null);
-                            }
-                        }); // Prepare delegate.
-                        // Invoke is synchronous: the listener thread waits until the UI thread has
-                        // applied the data. This is what makes it safe for the lambda to read
-                        // strData, which the next Read overwrites.
-                        App.Current.Dispatcher.Invoke(DispatcherPriority.Normal, prs); // Invoke delegate.
+                                    ucDocument currUC = (ucDocument)((DocumentPanel)dgMain.Items.ElementAt(0)).Control;
+
+                                    for (int j = 1; j < cnt - 1; j += 2)
+                                    {
+                                        currUC.DoSetData(arrValue[j], arrValue[j + 1]);
+                                    }
+
+                                    // After the fields are set, the preview is redrawn so received
+                                    // values show without a manual refresh.
+                                    bDocumentApply_ItemClick(null, null);
+                                }
+                            }); // Prepare delegate.
+                            // Invoke is synchronous: the listener thread waits until the UI thread has
+                            // applied the data. This is what makes it safe for the lambda to read
+                            // strData, which the next Read overwrites.
+                            App.Current.Dispatcher.Invoke(DispatcherPriority.Normal, prs); // Invoke delegate.
+                        }
+                    }
+                    catch (IOException)
+                    {
                     }
 
                     // Shutdown and end connection
@@ -384,10 +391,18 @@ namespace DocumentPrint
             catch (SocketException)
             {
             }
+            catch (FormatException)
+            {
+                // A port setting that is not a number leaves the listener off.
+            }
+            catch (OverflowException)
+            {
+            }
             finally
             {
-                // Stop listening for new clients.
-                server.Stop();
+                // Stop listening for new clients. The listener is null when the port did not parse.
+                if (server != null)
+                    server.Stop();
             }
         }
 
@@ -440,6 +455,8 @@ namespace DocumentPrint
 
         private void bTemplateEdit_ItemClick(object sender, ItemClickEventArgs e)
         {
+            doCheckIfDirty();
+
             // Panels are removed from last to first so RemoveAt indices stay valid. Content is
             // cleared first to detach each user control from its panel.
             int count1 = dgMain.Items.Count;
@@ -698,6 +715,8 @@ namespace DocumentPrint
         /// </summary>
         private void setTemplateCategory()
         {
+            navGroupTemplate.Items.Clear();
+
             DocumentTemplate ltTemplate = new DocumentTemplate();
             ltTemplate.LoadAll();
 
@@ -717,6 +736,8 @@ namespace DocumentPrint
 
         private void setFUWCategory()
         {
+            navGroupFUW.Items.Clear();
+
             DocumentRecord ltFUW = new DocumentRecord();
             ltFUW.OpenAllRecords();
 
@@ -1172,7 +1193,8 @@ namespace DocumentPrint
 
                 navGroupFUW.Items.Remove(navBar.SelectedItem);
 
-                // Unlike template delete, this always clears the open panels.
+                // Unlike template delete, this always clears the open panels, and with them the
+                // unsaved edits, so no save is offered for panels that are gone.
                 int count1 = dgMain.Items.Count;
 
                 for (int i = count1 - 1; i >= 0; i--)
@@ -1182,6 +1204,7 @@ namespace DocumentPrint
                     doc.Content = null;
                     dgMain.Items.RemoveAt(i);
                 }
+                m_Dirty = false;
 
                 if (navGroupFUW.Items.Count > 0)
                 {
@@ -1571,9 +1594,10 @@ namespace DocumentPrint
                 }
             }
 
+            SQLiteConnection targetConnection = null;
+
             try
             {
-                SQLiteConnection targetConnection;
                 targetConnection = new SQLiteConnection(@"Data Source=" + fileName);
                 targetConnection.Open();
 
@@ -1657,6 +1681,12 @@ namespace DocumentPrint
             {
                 MessageBox.Show("서식을 내보낼 수 없습니다.\n" + ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
+            finally
+            {
+                // Still set only when the export stopped partway; the file is then released.
+                if (targetConnection != null)
+                    targetConnection.Close();
+            }
         }
 
         private void bTemplateImport_ItemClick(object sender, ItemClickEventArgs e)
@@ -1676,93 +1706,114 @@ namespace DocumentPrint
 
             fileName = dlg.FileName;
 
-            SQLiteConnection targetConnection;
-            targetConnection = new SQLiteConnection(@"Data Source=" + fileName);
-            targetConnection.Open();
+            SQLiteConnection targetConnection = null;
 
             int iDocumentID = 0;
             string strDocumentName = "";
-                
-            DocumentTemplate ltTemplateR = new DocumentTemplate();
-            ltTemplateR.SetConnection(targetConnection);
 
-            // Reads the template stored under id 0, the id export writes. Files with other ids
-            // import nothing here.
-            ltTemplateR.LoadDocument(0);
-
-            if (ltTemplateR.LoadFromReader())
+            try
             {
-                DocumentTemplate ltTemplateW = new DocumentTemplate();
-
-                // The imported template gets one more than the value ReadMaxOrder returns, with
-                // order 0 and category 0.
-                iDocumentID = ltTemplateW.ReadMaxOrder();
-                iDocumentID++;
+                targetConnection = new SQLiteConnection(@"Data Source=" + fileName);
+                targetConnection.Open();
                 
-                ltTemplateW.SetIsNew(true);
-                ltTemplateW.DocumentID = iDocumentID;
-                ltTemplateW.CategoryID = 0;
-                ltTemplateW.DocumentOrder = 0;
-                ltTemplateW.Width = ltTemplateR.Width;
-                ltTemplateW.Height = ltTemplateR.Height;
-                ltTemplateW.DocumentName = ltTemplateR.DocumentName;
-                ltTemplateW.TemplatePicture = ltTemplateR.TemplatePicture;
-                ltTemplateW.TemplatePictureFile = ltTemplateR.TemplatePictureFile;
-                strDocumentName = ltTemplateR.DocumentName;
-                ltTemplateW.Save2();
-                ltTemplateW = null;
+                DocumentTemplate ltTemplateR = new DocumentTemplate();
+                ltTemplateR.SetConnection(targetConnection);
 
-                new DocumentFieldRecord().InsertDocument(iDocumentID);
+                // Reads the template stored under id 0, the id export writes. A file with no
+                // template under that id is refused below.
+                ltTemplateR.LoadDocument(0);
+
+                if (ltTemplateR.LoadFromReader())
+                {
+                    DocumentTemplate ltTemplateW = new DocumentTemplate();
+
+                    // The imported template gets one more than the value ReadMaxOrder returns, with
+                    // order 0 and category 0.
+                    iDocumentID = ltTemplateW.ReadMaxOrder();
+                    iDocumentID++;
+                
+                    ltTemplateW.SetIsNew(true);
+                    ltTemplateW.DocumentID = iDocumentID;
+                    ltTemplateW.CategoryID = 0;
+                    ltTemplateW.DocumentOrder = 0;
+                    ltTemplateW.Width = ltTemplateR.Width;
+                    ltTemplateW.Height = ltTemplateR.Height;
+                    ltTemplateW.DocumentName = ltTemplateR.DocumentName;
+                    ltTemplateW.TemplatePicture = ltTemplateR.TemplatePicture;
+                    ltTemplateW.TemplatePictureFile = ltTemplateR.TemplatePictureFile;
+                    strDocumentName = ltTemplateR.DocumentName;
+                    ltTemplateW.Save2();
+                    ltTemplateW = null;
+
+                    new DocumentFieldRecord().InsertDocument(iDocumentID);
+                }
+                ltTemplateR.CloseReader();
+
+                ltTemplateR = null;
+
+                if (iDocumentID == 0)
+                {
+                    MessageBox.Show("서식을 가져올 수 없습니다.", App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+
+                // Template 필드 테이블에 쓰기
+
+                DocumentFieldRecord ltTemplateInfoR = new DocumentFieldRecord();
+                ltTemplateInfoR.SetConnection(targetConnection);
+                ltTemplateInfoR.OpenReaderByDocumentId(0);
+
+                int iFieldIDBase = new DocumentFieldRecord().GetMaxFieldId();
+
+                while (ltTemplateInfoR.LoadFromReader())
+                {
+
+                    DocumentFieldRecord ltTemplateInfoW = new DocumentFieldRecord();
+
+                    ltTemplateInfoW.SetIsNew(true);
+                    // Fields are attached to the new document id and keep their FUWID. Their FieldID,
+                    // and a BondFieldID that is not 0, are moved past the database's highest FieldID,
+                    // so they are free and the links between the fields still hold.
+                    ltTemplateInfoW.DocumentID = iDocumentID;
+                    ltTemplateInfoW.FieldID = ltTemplateInfoR.FieldID + iFieldIDBase;
+                    ltTemplateInfoW.FieldName = ltTemplateInfoR.FieldName;
+                    ltTemplateInfoW.BondFieldID = ltTemplateInfoR.BondFieldID == 0 ? 0 : ltTemplateInfoR.BondFieldID + iFieldIDBase;
+                    ltTemplateInfoW.DefaultValue = ltTemplateInfoR.DefaultValue;
+                    ltTemplateInfoW.EditHidden = ltTemplateInfoR.EditHidden;
+                    ltTemplateInfoW.FontBold = ltTemplateInfoR.FontBold;
+                    ltTemplateInfoW.FontItalic = ltTemplateInfoR.FontItalic;
+                    ltTemplateInfoW.FontName = ltTemplateInfoR.FontName;
+                    ltTemplateInfoW.FontSize = ltTemplateInfoR.FontSize;
+                    ltTemplateInfoW.ForeColor = ltTemplateInfoR.ForeColor;
+                    ltTemplateInfoW.FUWID = ltTemplateInfoR.FUWID;
+                    ltTemplateInfoW.Left = ltTemplateInfoR.Left;
+                    ltTemplateInfoW.Top = ltTemplateInfoR.Top;
+                    ltTemplateInfoW.Width = ltTemplateInfoR.Width;
+                    ltTemplateInfoW.Height = ltTemplateInfoR.Height;
+                    ltTemplateInfoW.RowSpacing = ltTemplateInfoR.RowSpacing;
+                    ltTemplateInfoW.WordSpacing = ltTemplateInfoR.WordSpacing;
+                    ltTemplateInfoW.WordWrap = ltTemplateInfoR.WordWrap;
+                    ltTemplateInfoW.Save();
+                    ltTemplateInfoW = null;
+                }
+
+                ltTemplateInfoR.CloseReader();
+                ltTemplateInfoR = null;
+
+                targetConnection.Close();
+                targetConnection = null;
             }
-            ltTemplateR.CloseReader();
-
-            ltTemplateR = null;
-
-            // Template 필드 테이블에 쓰기
-
-            DocumentFieldRecord ltTemplateInfoR = new DocumentFieldRecord();
-            ltTemplateInfoR.SetConnection(targetConnection);
-            ltTemplateInfoR.OpenReaderByDocumentId(0);
-
-            int iFieldIDBase = new DocumentFieldRecord().GetMaxFieldId();
-
-            while (ltTemplateInfoR.LoadFromReader())
+            catch (Exception ex)
             {
-
-                DocumentFieldRecord ltTemplateInfoW = new DocumentFieldRecord();
-
-                ltTemplateInfoW.SetIsNew(true);
-                // Fields are attached to the new document id and keep their FUWID. Their FieldID,
-                // and a BondFieldID that is not 0, are moved past the database's highest FieldID,
-                // so they are free and the links between the fields still hold.
-                ltTemplateInfoW.DocumentID = iDocumentID;
-                ltTemplateInfoW.FieldID = ltTemplateInfoR.FieldID + iFieldIDBase;
-                ltTemplateInfoW.FieldName = ltTemplateInfoR.FieldName;
-                ltTemplateInfoW.BondFieldID = ltTemplateInfoR.BondFieldID == 0 ? 0 : ltTemplateInfoR.BondFieldID + iFieldIDBase;
-                ltTemplateInfoW.DefaultValue = ltTemplateInfoR.DefaultValue;
-                ltTemplateInfoW.EditHidden = ltTemplateInfoR.EditHidden;
-                ltTemplateInfoW.FontBold = ltTemplateInfoR.FontBold;
-                ltTemplateInfoW.FontItalic = ltTemplateInfoR.FontItalic;
-                ltTemplateInfoW.FontName = ltTemplateInfoR.FontName;
-                ltTemplateInfoW.FontSize = ltTemplateInfoR.FontSize;
-                ltTemplateInfoW.ForeColor = ltTemplateInfoR.ForeColor;
-                ltTemplateInfoW.FUWID = ltTemplateInfoR.FUWID;
-                ltTemplateInfoW.Left = ltTemplateInfoR.Left;
-                ltTemplateInfoW.Top = ltTemplateInfoR.Top;
-                ltTemplateInfoW.Width = ltTemplateInfoR.Width;
-                ltTemplateInfoW.Height = ltTemplateInfoR.Height;
-                ltTemplateInfoW.RowSpacing = ltTemplateInfoR.RowSpacing;
-                ltTemplateInfoW.WordSpacing = ltTemplateInfoR.WordSpacing;
-                ltTemplateInfoW.WordWrap = ltTemplateInfoR.WordWrap;
-                ltTemplateInfoW.Save();
-                ltTemplateInfoW = null;
+                MessageBox.Show("서식을 가져올 수 없습니다.\n" + ex.Message, App.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
             }
-
-            ltTemplateInfoR.CloseReader();
-            ltTemplateInfoR = null;
-
-            targetConnection.Close();
-            targetConnection = null;
+            finally
+            {
+                // Still set only when the import stopped partway; the file is then released.
+                if (targetConnection != null)
+                    targetConnection.Close();
+            }
 
             NavBarItem newItem = new NavBarItem();
 
@@ -1841,10 +1892,11 @@ namespace DocumentPrint
                     isFound = true;
 
                     navGroupTemplate.SelectedItem = currentItem;
+                    _CurrentDocumentID = (int)currentItem.Tag;
 
-                    // A reload is needed only when more than one panel is open, meaning template
-                    // mode, so that a ucDocument is at index 0 for the import.
-                    if(dgMain.Items.Count > 1)
+                    // A reload is needed when the document view is not open, as in template or
+                    // FUW mode, so that a ucDocument is at index 0 for the import.
+                    if(ViewMode != ActiveWindow.Document)
                     {
                         bDocumentWrite_ItemClick(null, null);
                     }
@@ -1870,12 +1922,15 @@ namespace DocumentPrint
         /// </summary>
         private void cvDragSlct_MouseLeave(object sender, MouseEventArgs e)
         {
-            timer.Start();
+            // The timer is null when the start failed before it was made.
+            if (timer != null)
+                timer.Start();
         }
 
         private void cvDragSlct_MouseEnter(object sender, MouseEventArgs e)
         {
-            timer.Stop();
+            if (timer != null)
+                timer.Stop();
         }
     }
 }

@@ -33,10 +33,10 @@ namespace DocumentPrint
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private object ConvertValue(object value, Type targetType)
         {
-            // This passes the value through only when its type is the same as the target or a base
-            // of it; anything else goes to FontFamilyConverter, which throws when it has no
+            // This passes the value through when the target type accepts it, being its type or a
+            // base of it; anything else goes to FontFamilyConverter, which throws when it has no
             // conversion.
-            if (value.GetType().IsAssignableFrom(targetType))
+            if (targetType.IsAssignableFrom(value.GetType()))
             {
                 return value;
             }

@@ -90,8 +90,7 @@ namespace DocumentPrint
         /// <param name="e"></param>
         private void CanExecute_AddCmd(object sender, CanExecuteRoutedEventArgs e)
         {
-            // Adding is disabled at 100 words, but Copy has no such check and can push the list
-            // past 100.
+            // Adding is disabled at 100 words, and so is Copy.
             e.CanExecute = WordList.Count < 100;
         }
 
@@ -135,7 +134,7 @@ namespace DocumentPrint
         /// <param name="e"></param>
         private void CanExecute_CopyCmd(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = tvWord.FocusedRowHandle >= 0;
+            e.CanExecute = tvWord.FocusedRowHandle >= 0 && WordList.Count < 100;
         }
 
         /// <summary>
@@ -248,13 +247,14 @@ namespace DocumentPrint
                 if (intBaseRow > 0)
                 {
                     // Swaps the focused word with the one above; ReNumber then makes WordID follow
-                    // the new positions again.
+                    // the new positions again, and the focus follows the moved word.
                     WordData wd = new WordData();
                     wd = (WordData)WordList[intBase2Row];
                     WordList[intBase2Row] = (WordData)WordList[intBaseRow];
                     WordList[intBaseRow] = wd;
                     ReNumber();
                     gridWord.RefreshData();
+                    tvWord.FocusedRowHandle = intBase2Row;
                     OnDataChanged(null, null);
                 }
                 else
@@ -289,6 +289,7 @@ namespace DocumentPrint
                     WordList[intBaseRow] = wd;
                     ReNumber();
                     gridWord.RefreshData();
+                    tvWord.FocusedRowHandle = intBase2Row;
                     OnDataChanged(null, null);
                 }
                 else
@@ -310,8 +311,7 @@ namespace DocumentPrint
         private void cmdCopy_Click(object sender, RoutedEventArgs e)
         {
             int intRow = tvWord.FocusedRowHandle;
-            // The copy is always appended at the end, not inserted after the source row, and this
-            // path ignores the 100-word cap.
+            // The copy is always appended at the end, not inserted after the source row.
             WordList.Add(new WordData { WordID = WordList.Count + 1, WordText = WordList[intRow].WordText });
             gridWord.RefreshData();
             OnDataChanged(null, null);

@@ -79,7 +79,7 @@ namespace DocumentTemplates
             MemoryStream stream = new MemoryStream();
             encoder.Save(stream);
 
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
 
         private BitmapImage BytesToImage(byte[] o)

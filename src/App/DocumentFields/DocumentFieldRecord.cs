@@ -605,12 +605,12 @@ namespace App.DocumentFields
             string SQL = "DELETE FROM PrintField WHERE DocumentID=@ID";
             SQLiteCommand command = new SQLiteCommand(m_Connection) { CommandText = SQL };
             command.Parameters.AddWithValue("@ID", o);
-            command.ExecuteNonQuery();
+            int n = command.ExecuteNonQuery();
 
             SQL = "DELETE FROM PrintField WHERE DocumentID=@ID";
             command = new SQLiteCommand(m_Connection) { CommandText = SQL };
             command.Parameters.AddWithValue("@ID", o);
-            return command.ExecuteNonQuery();
+            return n + command.ExecuteNonQuery();
         }
 
         // BondFieldIDのフィールドを削除する。削除レコード数を返す。
