@@ -440,7 +440,7 @@ namespace DocumentPrint
             ltTemplate.Width = 100;
             ltTemplate.Height = 100;
             ltTemplate.TemplatePictureFile = @"";
-            ltTemplate.Save2();
+            ltTemplate.Save();
 
             ltTemplate = null;
 
@@ -1625,7 +1625,7 @@ namespace DocumentPrint
                     ltTemplateW.Height = ltTemplateR.Height;
                     ltTemplateW.TemplatePicture = ltTemplateR.TemplatePicture;
                     ltTemplateW.TemplatePictureFile = ltTemplateR.TemplatePictureFile;
-                    ltTemplateW.Save2();
+                    ltTemplateW.Save();
                     ltTemplateW = null;
                 }
                 ltTemplateR.CloseReader();
@@ -1742,7 +1742,7 @@ namespace DocumentPrint
                     ltTemplateW.TemplatePicture = ltTemplateR.TemplatePicture;
                     ltTemplateW.TemplatePictureFile = ltTemplateR.TemplatePictureFile;
                     strDocumentName = ltTemplateR.DocumentName;
-                    ltTemplateW.Save2();
+                    ltTemplateW.Save();
                     ltTemplateW = null;
 
                     new DocumentFieldRecord().InsertDocument(iDocumentID);

@@ -109,11 +109,11 @@ namespace DocumentPrint
                 ltTemplate.DocumentName = txtTemplateName.Text;
                 ltTemplate.Width = (double)sptWidth.Value;
                 ltTemplate.Height = (double)sptHeight.Value;
-                // Save2 loads the chosen file from disk, or saves no picture when the name is
+                // Save loads the chosen file from disk, or saves no picture when the name is
                 // empty.
                 ltTemplate.SetPictureFilePath(m_PictureFilePath);
                 ltTemplate.TemplatePictureFile = txtPictureFile.Text;
-                ltTemplate.Save2();
+                ltTemplate.Save();
             }
 
             m_PictureFilePath = "";

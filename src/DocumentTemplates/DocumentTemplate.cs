@@ -154,7 +154,7 @@ namespace DocumentTemplates
             return false;
         }
 
-        public bool Save2()
+        public bool Save()
         {
             // An empty file name means no picture, so a null blob is saved. A non-empty name
             // reloads from disk only when the path is set and the file exists. Otherwise the
@@ -195,32 +195,32 @@ namespace DocumentTemplates
             command.CommandText = commandText;
             SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
 
-            SQLiteCommand InsertCommandName = new SQLiteCommand
+            SQLiteCommand insertCommand = new SQLiteCommand
                 (ResourceStrings.StringTable.gUFqCGlKTp(5624),
                 connection);
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6132),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5232));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6158),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5280));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6190),
                 DbType.String, 255, ResourceStrings.StringTable.gUFqCGlKTp(5310));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6220),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5256));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6246),
                 DbType.Double, 8, ResourceStrings.StringTable.gUFqCGlKTp(5338));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6262),
                 DbType.Double, 8, ResourceStrings.StringTable.gUFqCGlKTp(5352));
-            InsertCommandName.Parameters.Add
+            insertCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6280),
                 DbType.String, 255, ResourceStrings.StringTable.gUFqCGlKTp(5368));
 
-            adapter.InsertCommand = InsertCommandName;
+            adapter.InsertCommand = insertCommand;
 
             // The picture parameter has no source column, so its value is fixed here rather than
             // read from the row. That is why the picture must be settled before this point.
@@ -233,34 +233,34 @@ namespace DocumentTemplates
             }
             PictureParam1.Value = pictureBytes;
 
-            InsertCommandName.Parameters.Add(PictureParam1);
+            insertCommand.Parameters.Add(PictureParam1);
 
-            SQLiteCommand UpdateCommandName = new SQLiteCommand
+            SQLiteCommand updateCommand = new SQLiteCommand
                 (ResourceStrings.StringTable.gUFqCGlKTp(6324),
                 connection);
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6132),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5232));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6158),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5280));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6190),
                 DbType.String, 255, ResourceStrings.StringTable.gUFqCGlKTp(5310));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6220),
                 DbType.Int32, 4, ResourceStrings.StringTable.gUFqCGlKTp(5256));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6246),
                 DbType.Double, 8, ResourceStrings.StringTable.gUFqCGlKTp(5338));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6262),
                 DbType.Double, 8, ResourceStrings.StringTable.gUFqCGlKTp(5352));
-            UpdateCommandName.Parameters.Add
+            updateCommand.Parameters.Add
                 (ResourceStrings.StringTable.gUFqCGlKTp(6280),
                 DbType.String, 255, ResourceStrings.StringTable.gUFqCGlKTp(5368));
 
-            adapter.UpdateCommand = UpdateCommandName;
+            adapter.UpdateCommand = updateCommand;
 
             SQLiteParameter PictureParam = new SQLiteParameter(ResourceStrings.StringTable.gUFqCGlKTp(5588));
             byte[] PicBuffer = null;
@@ -270,7 +270,7 @@ namespace DocumentTemplates
             }
             PictureParam.Value = PicBuffer;
 
-            UpdateCommandName.Parameters.Add(PictureParam);
+            updateCommand.Parameters.Add(PictureParam);
 
             DataSet dataSet = new DataSet(ResourceStrings.StringTable.gUFqCGlKTp(6804));
             // Filling from the select gives the table its column schema. For an existing document
@@ -285,7 +285,7 @@ namespace DocumentTemplates
                 row = table.NewRow();
                 table.Rows.Add(row);
                 // A new row gets its key from DocumentID as it stands, so the caller must assign a
-                // free id before calling Save2. Nothing here generates one.
+                // free id before calling Save. Nothing here generates one.
                 row[ResourceStrings.StringTable.gUFqCGlKTp(5232)] = DocumentID;
             }
             else
@@ -422,7 +422,7 @@ namespace DocumentTemplates
         }
 
         /// <summary>
-        /// The strings start empty rather than null, so the Length checks in Save2 work on a fresh
+        /// The strings start empty rather than null, so the Length checks in Save work on a fresh
         /// instance.
         /// </summary>
         public DocumentTemplate()

@@ -158,19 +158,19 @@ namespace DocumentPrint.WordStorage
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void LoadAfterId(int DocumentID)
+        public void LoadAfterId(int FUWID)
         {
             // The id sits between two pieces of text, so changing either string changes the
             // filter.
-            string commandText = ResourceStrings.StringTable.gUFqCGlKTp(8682) + DocumentID.ToString() + ResourceStrings.StringTable.gUFqCGlKTp(8754);
+            string commandText = ResourceStrings.StringTable.gUFqCGlKTp(8682) + FUWID.ToString() + ResourceStrings.StringTable.gUFqCGlKTp(8754);
             SQLiteCommand cmd = new SQLiteCommand(App.Connection) { CommandText = commandText };
             this.reader = cmd.ExecuteReader();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void LoadFromId(int EFCValueID)
+        public void LoadFromId(int FUWID)
         {
-            string commandText = ResourceStrings.StringTable.gUFqCGlKTp(8682) + EFCValueID.ToString();
+            string commandText = ResourceStrings.StringTable.gUFqCGlKTp(8682) + FUWID.ToString();
             SQLiteCommand cmd = new SQLiteCommand(App.Connection) { CommandText = commandText };
             this.reader = cmd.ExecuteReader();
         }
