@@ -286,7 +286,7 @@ namespace DocumentPrint
         private void Timer_Tick(object sender, EventArgs e)
         {
             HomeView ad = new HomeView();
-            TransferControalAD.Content = ad;
+            TransferControlAD.Content = ad;
         }
 
         /// <summary>
@@ -619,21 +619,21 @@ namespace DocumentPrint
 
             // Handlers are attached after the initial load, so DataChanged raised while loading
             // does not mark the view dirty.
-            uc1.DataChanged += Uc1DataChanged;
-            uc2.DataChanged += Uc2DataChanged;
-            uc2.FocusedRowChanged += Uc2FocusedRowChanged;
+            uc1.DataChanged += TemplateDataChanged;
+            uc2.DataChanged += FieldDataChanged;
+            uc2.FocusedRowChanged += FieldFocusedRowChanged;
 
             ViewMode = ActiveWindow.Template;
             panPreview.Visibility = Visibility.Visible;
 
             Mouse.OverrideCursor = null;
         }
-        private void Uc1DataChanged(object sender, RoutedEventArgs e)
+        private void TemplateDataChanged(object sender, RoutedEventArgs e)
         {
             m_Dirty = true;
             drawPreviewImageAndTemplate(_CurrentDocumentID);
         }
-        private void Uc2DataChanged(object sender, RoutedEventArgs e)
+        private void FieldDataChanged(object sender, RoutedEventArgs e)
         {
             m_Dirty = true;
             drawPreviewImageAndTemplate(_CurrentDocumentID);
@@ -641,7 +641,7 @@ namespace DocumentPrint
         /// <summary>
         /// Changing the focused field only redraws the preview and does not mark unsaved changes.
         /// </summary>
-        private void Uc2FocusedRowChanged(object sender, RoutedEventArgs e)
+        private void FieldFocusedRowChanged(object sender, RoutedEventArgs e)
         {
             drawPreviewImageAndTemplate(_CurrentDocumentID);
         }
@@ -692,7 +692,7 @@ namespace DocumentPrint
             uc.DoGetFUW(iFUWID);
             dpTemplate.Caption = uc.txtFUWName.Text;
 
-            uc.DataChanged += Uc3DataChanged;
+            uc.DataChanged += FUWDataChanged;
 
             ViewMode = ActiveWindow.FUW;
             // Hidden in FUW mode, which also disables preview, print and data export through their
@@ -704,14 +704,13 @@ namespace DocumentPrint
             fli.Close();
         }
 
-        private void Uc3DataChanged(object sender, RoutedEventArgs e)
+        private void FUWDataChanged(object sender, RoutedEventArgs e)
         {
             m_Dirty = true;
         }
 
         /// <summary>
-        /// Appends one item per stored template and does not clear the group, so calling it on a
-        /// filled group adds duplicates.
+        /// Clears the group and adds one item per stored template, so it can also refill a group.
         /// </summary>
         private void setTemplateCategory()
         {
@@ -942,8 +941,8 @@ namespace DocumentPrint
         }
 
         /// <summary>
-        /// Same as drawDocumentPreviewImageAndTemplate for template mode, but the fields come from
-        /// the ucDocument at index 0.
+        /// Same as drawPreviewImageAndTemplate for template mode, but the fields come from the
+        /// ucDocument at index 0.
         /// </summary>
         private void drawDocumentPreviewImageAndTemplate(int iDocumentID)
         {
@@ -1555,7 +1554,7 @@ namespace DocumentPrint
         private void bTemplateExport_ItemClick(object sender, ItemClickEventArgs e)
         {
             // The default export file name is the selected template's caption.
-            string fileName = ((object)navGroupTemplate.SelectedItem.Content).ToString();
+            string fileName = navGroupTemplate.SelectedItem.Content.ToString();
             
             Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
 
@@ -1825,7 +1824,7 @@ namespace DocumentPrint
 
         private void bDocumentExportData_ItemClick(object sender, ItemClickEventArgs e)
         {
-            string pText = ((object)navGroupTemplate.SelectedItem.Content).ToString();
+            string pText = navGroupTemplate.SelectedItem.Content.ToString();
 
             ucDocument currUC = (ucDocument)((DocumentPanel)dgMain.Items.ElementAt(0)).Control;
 
@@ -1887,7 +1886,7 @@ namespace DocumentPrint
             {
                 NavBarItem currentItem = (NavBarItem)navGroupTemplate.Items[i];
 
-                if(((object)((NavBarItem)navGroupTemplate.Items[i]).Content).ToString() == templateName)
+                if(currentItem.Content.ToString() == templateName)
                 {
                     isFound = true;
 
