@@ -241,20 +241,19 @@ namespace DocumentPrint
         private void cmdUp_Click(object sender, RoutedEventArgs e)
         {
             int intBaseRow = tvWord.FocusedRowHandle;
-            int intBase2Row = intBaseRow - 1;
+            int intSwapRow = intBaseRow - 1;
             if (intBaseRow >= 0)
             {
                 if (intBaseRow > 0)
                 {
                     // Swaps the focused word with the one above; ReNumber then makes WordID follow
                     // the new positions again, and the focus follows the moved word.
-                    WordData wd = new WordData();
-                    wd = (WordData)WordList[intBase2Row];
-                    WordList[intBase2Row] = (WordData)WordList[intBaseRow];
+                    WordData wd = WordList[intSwapRow];
+                    WordList[intSwapRow] = WordList[intBaseRow];
                     WordList[intBaseRow] = wd;
                     ReNumber();
                     gridWord.RefreshData();
-                    tvWord.FocusedRowHandle = intBase2Row;
+                    tvWord.FocusedRowHandle = intSwapRow;
                     OnDataChanged(null, null);
                 }
                 else
@@ -276,20 +275,19 @@ namespace DocumentPrint
         private void cmdDown_Click(object sender, RoutedEventArgs e)
         {
             int intBaseRow = tvWord.FocusedRowHandle;
-            int intBase2Row = intBaseRow + 1;
+            int intSwapRow = intBaseRow + 1;
             if (intBaseRow >= 0)
             {
                 if (intBaseRow < WordList.Count - 1)
                 {
                     // Mirror of the move up: swaps with the next row, which the bound check above
                     // guarantees exists.
-                    WordData wd = new WordData();
-                    wd = (WordData)WordList[intBase2Row];
-                    WordList[intBase2Row] = (WordData)WordList[intBaseRow];
+                    WordData wd = WordList[intSwapRow];
+                    WordList[intSwapRow] = WordList[intBaseRow];
                     WordList[intBaseRow] = wd;
                     ReNumber();
                     gridWord.RefreshData();
-                    tvWord.FocusedRowHandle = intBase2Row;
+                    tvWord.FocusedRowHandle = intSwapRow;
                     OnDataChanged(null, null);
                 }
                 else
@@ -377,15 +375,15 @@ namespace DocumentPrint
         public void DoGetFUW(int fuwID)
         {
             // If no record matches fuwID, the name box keeps whatever it showed before.
-            DocumentRecord objUser = new DocumentRecord();
-            objUser.OpenById(fuwID);
-            if (objUser.ReadNext())
+            DocumentRecord objFUW = new DocumentRecord();
+            objFUW.OpenById(fuwID);
+            if (objFUW.ReadNext())
             {
-                txtFUWName.Text = objUser.FUWName;
+                txtFUWName.Text = objFUW.FUWName;
             }
             // The reader is closed before the word query opens another one.
-            objUser.CloseReader();
-            objUser = null;
+            objFUW.CloseReader();
+            objFUW = null;
 
             // Clearing before loading prevents the words of a previously loaded greeting from
             // remaining in the shared list.
@@ -414,17 +412,17 @@ namespace DocumentPrint
         /// <param name="fuwID">問候語ID</param>
         public void DoSaveFUW(int fuwID)
         {
-            DocumentRecord objUser = new DocumentRecord();
-            objUser.OpenById(fuwID);
+            DocumentRecord objFUW = new DocumentRecord();
+            objFUW.OpenById(fuwID);
             // The name is saved only when the record already exists; this method never creates a
             // greeting record.
-            if (objUser.ReadNext())
+            if (objFUW.ReadNext())
             {
-                objUser.FUWName = txtFUWName.Text;
-                objUser.Save();
+                objFUW.FUWName = txtFUWName.Text;
+                objFUW.Save();
             }
-            objUser.CloseReader();
-            objUser = null;
+            objFUW.CloseReader();
+            objFUW = null;
 
             WordRecord objWord = new WordRecord();
             // Saving replaces rather than merges: all stored words for this id are cleared first,
