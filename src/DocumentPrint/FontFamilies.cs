@@ -43,14 +43,13 @@ namespace DocumentPrint
         {
             // A family with no typefaces, or whose typefaces all fail TryGetGlyphTypeface, still
             // counts as valid.
-            System.Collections.Generic.ICollection<Typeface> faceArray = fam.GetTypefaces();
             GlyphTypeface face = null;
-            foreach (Typeface face2 in faceArray)
+            foreach (Typeface typeface in fam.GetTypefaces())
             {
                 face = null;
                 try
                 {
-                    if (!face2.TryGetGlyphTypeface(out face))
+                    if (!typeface.TryGetGlyphTypeface(out face))
                     {
                         continue;
                     }

@@ -224,16 +224,16 @@ namespace DocumentTemplates
 
             // The picture parameter has no source column, so its value is fixed here rather than
             // read from the row. That is why the picture must be settled before this point.
-            SQLiteParameter PictureParam1 = new SQLiteParameter(ResourceStrings.StringTable.gUFqCGlKTp(5588));
+            SQLiteParameter insertPictureParam = new SQLiteParameter(ResourceStrings.StringTable.gUFqCGlKTp(5588));
 
             byte[] pictureBytes = null;
             if (templatePicture != null)
             {
                 pictureBytes = ImageToBytes(templatePicture);
             }
-            PictureParam1.Value = pictureBytes;
+            insertPictureParam.Value = pictureBytes;
 
-            insertCommand.Parameters.Add(PictureParam1);
+            insertCommand.Parameters.Add(insertPictureParam);
 
             SQLiteCommand updateCommand = new SQLiteCommand
                 (ResourceStrings.StringTable.gUFqCGlKTp(6324),
@@ -262,15 +262,15 @@ namespace DocumentTemplates
 
             adapter.UpdateCommand = updateCommand;
 
-            SQLiteParameter PictureParam = new SQLiteParameter(ResourceStrings.StringTable.gUFqCGlKTp(5588));
+            SQLiteParameter updatePictureParam = new SQLiteParameter(ResourceStrings.StringTable.gUFqCGlKTp(5588));
             byte[] PicBuffer = null;
             if (templatePicture != null) 
             {
                 PicBuffer = ImageToBytes(templatePicture);
             }
-            PictureParam.Value = PicBuffer;
+            updatePictureParam.Value = PicBuffer;
 
-            updateCommand.Parameters.Add(PictureParam);
+            updateCommand.Parameters.Add(updatePictureParam);
 
             DataSet dataSet = new DataSet(ResourceStrings.StringTable.gUFqCGlKTp(6804));
             // Filling from the select gives the table its column schema. For an existing document
